@@ -1,0 +1,12 @@
+using Assets.Source.UI.Loading.Base;
+
+public class Loading : BaseLoadingScreen {
+    public void Awake() {
+        initializeLoadingScreen();
+    }
+
+    public void Start()
+    {
+        base.loadScene(); 
+    }
+}

@@ -1,0 +1,11 @@
+using Assets.Source.Game.Loader;
+using UnityEngine;
+public class MainMenuScene : MonoBehaviour
+{
+    private void OnEnable()
+    {
+        GameManager.Instance.isRacing = false;
+
+    }
+
+}
