@@ -18,12 +18,14 @@ public class CustomScripts : MonoBehaviour
 
     public void SetCareerModeTrue()
     {
+        GameManager.Instance.isCareerMode = true;
         LeanTween.scale(careerButton, new Vector2(1.1f, 1.2f), scaleSpeed);
         LeanTween.scale(endlessButton, new Vector2(1, 1), scaleSpeed);
     }
 
     public void SetCareerModeFalse()
     {
+        GameManager.Instance.isCareerMode = false;
         LeanTween.scale(endlessButton, new Vector2(1.1f, 1.2f), scaleSpeed);
         LeanTween.scale(careerButton, new Vector2(1, 1), scaleSpeed);
     }

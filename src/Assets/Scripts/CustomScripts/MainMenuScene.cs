@@ -1,4 +1,3 @@
-using Assets.Source.Game.Loader;
 using UnityEngine;
 public class MainMenuScene : MonoBehaviour
 {

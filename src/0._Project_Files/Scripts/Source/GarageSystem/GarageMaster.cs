@@ -7,7 +7,6 @@ using Assets.Source.UI;
 using Assets.Source.UI.Base;
 using Assets.Source.UI.Components;
 using Assets.Source.UI.Master;
-using Assets.Source.UI.UITween;
 using Assets.Source.Utilities;
 using System.Collections.Generic;
 using UnityEngine;
@@ -716,6 +715,7 @@ namespace Assets.Source.GarageSystem
             PaintPanel.onEnable -= resetSelections;
             WheelsPanel.onEnable -= resetSelections;
             UpgradesPanel.onEnable -= resetSelections;
+            if (garageMerchant != null) garageMerchant.unsubscribe();
         }
 
         public void singleton()

@@ -244,6 +244,7 @@ namespace Assets.Source.Game.Race
         {
             BasePlayerCar.onPlayerRef -= receivePlayerReference;
             TrafficCar.onAccident -= receiveHitAccident;
+            if (_overtakesTracker != null) _overtakesTracker.unsubscribe();
         }
     }
 }

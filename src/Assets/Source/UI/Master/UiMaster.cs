@@ -10,7 +10,6 @@ using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Assets.Source.Utilities;
-using UnityEngine.Analytics;
 using Assets.Source.UI.Base;
 
 namespace Assets.Source.UI.Master

@@ -3,12 +3,9 @@ using UnityEngine.UI;
 
 using Assets.Source.UI.Base;
 using Assets.Source.Game.Race;
-using UnityEngine.SpaceShooter;
 using Assets.Source.DataControl.GamePreferences;
 using Assets.Source.DataControl.Profile; 
 using Assets.Source.DataControl.GameData;
-using Assets.Source.LevelControl;
-using Assets.Source.LevelControl.Base;
 
 
 using UnityEngine.SceneManagement; 

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Assets.Source.UI.Base; 
 using Assets.Source.DataControl.GameData;
 
-using Assets.Source.LevelControl.Base;
 namespace Assets.Source.UI {
     public class LocationPanel : BasePanel {
         public void chooseLocationWorldA() {

@@ -6,7 +6,6 @@ using UnityEngine.Advertisements;
 using Assets.Source.UI.Base;
 using Assets.Source.GarageSystem;
 using Assets.Source.DataControl.Profile;
-using UnityEngine.Analytics;
 using UnityEngine.EventSystems;
 namespace Assets.Source.UI
 {

@@ -1,7 +1,6 @@
 using Assets.Source.UI.Base; 
 using Assets.Source.DataControl.Profile;
 using Assets.Source.DataControl.GameData;
-using Assets.Source.LevelControl.Base;
 
 using UnityEngine; 
 using UnityEngine.UI;

@@ -1,0 +1,4 @@
+namespace Assets.Source.GarageSystem
+{
+    public delegate void onPurchase(object value);
+}

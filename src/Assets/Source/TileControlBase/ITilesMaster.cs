@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Source.TileControl.Base
+{
+    public interface ITilesMaster
+    {
+        Transform getTilesParent();
+    }
+}

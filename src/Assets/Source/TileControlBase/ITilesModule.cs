@@ -1,0 +1,7 @@
+namespace Assets.Source.TileControl.Base
+{
+    public interface ITilesModule
+    {
+        void updateTilesModule();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.Source.Utilities
+{
+    public interface IMessaging
+    {
+        void subscribe();
+        void unsubscribe();
+    }
+}

@@ -1,0 +1,4 @@
+namespace Assets.Source.Vehicles.Base
+{
+    public delegate void onPlayer(object player);
+}

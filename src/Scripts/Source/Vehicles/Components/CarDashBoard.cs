@@ -1,0 +1,10 @@
+using System;
+
+namespace Assets.Source.Vehicles.Components
+{
+    [Serializable]
+    public struct CarDashBoard
+    {
+        public ushort actualRealSpeed;
+    }
+}

@@ -1,0 +1,4 @@
+namespace Assets.Source.Vehicles.TrafficCars
+{
+    public delegate void onTrafficCar();
+}
