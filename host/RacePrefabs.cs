@@ -16,8 +16,9 @@ public static class RacePrefabs
     // the road: five lanes, the car starting in the middle one (the left two oncoming in two-way traffic)
     public static readonly float[] lanes = { -5f, -2.5f, 0f, 2.5f, 5f };
     public const float tileLength = 60f, roadEdge = 5f;
-    // heights of the boxes (the stand-in physics has no layer matrix): the opposite-direction trigger (y -0.1..0.1)
-    // meets only the player's car (y 0.075..1.5), not the traffic (0.2..1.5) nor the disable triggers (0.5..1.5)
+    // heights of the boxes stand in for the layer matrix: the opposite-direction trigger (y -0.1..0.1) meets only the
+    // player's car (0.075..1.475), not the traffic (0.2..1.5) nor the disable triggers (0.5..1.5); a change-lane
+    // trigger (1.4..1.5) meets the traffic bodies but not their overtake triggers (0.2..1.3)
     static readonly Vector3 body = new Vector3(0f, 0.85f, 0f);
 
     public static void fill(GameDataContainer gameData, TrafficResourcesContainer traffic)
@@ -56,13 +57,13 @@ public static class RacePrefabs
         box(root, body, new Vector3(1.8f, 1.3f, length));
         TrafficCar car = root.AddComponent<TrafficCar>();
         car.speed = speed;
-        // close overtakes: the player's car passing within ~0.4 of this car's side
+        // close overtakes: the player's car passing with its side within 1.1 of this car's side
         GameObject overtake = child(root, "OvertakeTrigger", Vector3.zero);
-        box(overtake, body, new Vector3(4f, 1.3f, length));
+        box(overtake, new Vector3(0f, 0.75f, 0f), new Vector3(4f, 1.1f, length));
         overtake.AddComponent<OvertakeTrigger>();
         // a car in this box ahead makes it move over to a near lane
-        GameObject changeLane = child(root, "ChangeLaneTrigger", new Vector3(0f, 0f, length / 2f + 4f));
-        box(changeLane, body, new Vector3(1.8f, 1.3f, 8f));
+        GameObject changeLane = child(root, "ChangeLaneTrigger", new Vector3(0f, 0f, length / 2f + 4.1f));
+        box(changeLane, new Vector3(0f, 1.45f, 0f), new Vector3(1.8f, 0.1f, 8f));
         changeLane.AddComponent<ChangeLaneTrigger>();
         return car;
     }

@@ -1,8 +1,6 @@
 // Stand-in for the editor-made scene "race": its objects, their fields and button clicks, built in code (blank, no art).
-using System.Collections.Generic;
 using Assets.Source.Containers;
 using Assets.Source.Game.Components;
-using Assets.Source.Game.Components.Base;
 using Assets.Source.Game.Race;
 using Assets.Source.Game.Scenes;
 using Assets.Source.TileControl.Master;

@@ -38,9 +38,9 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)clone(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)clone(original, parent, false, null, null); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)clone(original, parent, worldPositionStays, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)clone(original, null, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)clone(original, parent, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return clone(original, null, true, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)clone(original, null, false, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)clone(original, parent, false, position, rotation); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return clone(original, null, false, position, rotation); }
 
         static Object clone(Object original, Transform parent, bool stays, Vector3? position, Quaternion? rotation)
         {
@@ -66,11 +66,12 @@ namespace UnityEngine
                     if (pair.Key is Component c) { copyComponent(c, (Component)pair.Value, map); }
                 }
                 result.name = go.name + "(Clone)";
-                Transform t = result.transform;
-                t.localPosition = go.transform.localPosition;
-                t.localRotation = go.transform.localRotation;
-                t.localScale = go.transform.localScale;
-                if (parent != null) { t.SetParent(parent, stays && position == null); }
+                Transform t = result.transform, o = go.transform;
+                t.localPosition = o.position;
+                t.localRotation = o.rotation;
+                t.localScale = o.localScale;
+                if (parent != null) { t.SetParent(parent, stays); }
+                if (parent != null && !stays) { t.localPosition = o.localPosition; t.localRotation = o.localRotation; }
                 if (position != null) { t.position = position.Value; t.rotation = rotation.Value; }
             }
             finally { Player.deferDepth--; }

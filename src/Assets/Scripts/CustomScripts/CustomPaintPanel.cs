@@ -31,7 +31,7 @@ public class CustomPaintPanel : MonoBehaviour
 
     public void SetPaint(int index)
     {
-        if (ProfileDataContainer.instance.getUserCash() > paintPrice[index])
+        if (ProfileDataContainer.instance.getUserCash() >= paintPrice[index] || PlayerPrefs.GetInt(paintButton[index].name) == 6676)
         {
             if (index > 0)
             {

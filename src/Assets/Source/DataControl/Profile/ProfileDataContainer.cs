@@ -29,7 +29,7 @@ namespace Assets.Source.DataControl.Profile
 
         public void addUserCash(int amount)
         {
-            PlayerPrefs.SetInt("UserEarningPreff", PlayerPrefs.GetInt("UserEarningPreff") + amount);
+            PlayerPrefs.SetInt("UserEarningPreff", userCash + amount);
             userCash += amount;
 
         }
@@ -37,7 +37,7 @@ namespace Assets.Source.DataControl.Profile
         public void subtractCash(ushort amount)
         {
             userCash -= amount;
-            PlayerPrefs.SetInt("UserEarningPreff", PlayerPrefs.GetInt("UserEarningPreff") - amount);
+            PlayerPrefs.SetInt("UserEarningPreff", userCash);
 
             if (userCash < 0)
                 userCash = 0;
