@@ -29,14 +29,13 @@ public class DataRulesTests : GameTest
         Assert.Equal(500, GarageMaster.instance.speedUpgradePrice);
         Assert.Equal(500, GarageMaster.instance.brakingUpgradePrice);
 
-        // the starting cash is 500: one more is refused and nothing is taken; exactly the cash is paid
-        int prefs = PlayerPrefs.GetInt("UserEarningPreff");
+        // the starting cash is 500: one more is refused and nothing is taken; exactly the cash is paid (and mirrored in PlayerPrefs)
         Assert.Equal(500, m.CurrentCash);
         Assert.False(m.upgradeTransaction(501));
         Assert.Equal(500, profile.userCash);
         Assert.True(m.upgradeTransaction(500));
         Assert.Equal(0, profile.userCash);
-        Assert.Equal(prefs - 500, PlayerPrefs.GetInt("UserEarningPreff"));
+        Assert.Equal(0, PlayerPrefs.GetInt("UserEarningPreff", -1));
         Assert.False(m.upgradeTransaction(1));
         Assert.True(m.upgradeTransaction(0));
         Assert.Equal(0, profile.userCash);

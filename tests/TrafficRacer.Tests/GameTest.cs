@@ -34,8 +34,10 @@ public abstract class GameTest : IDisposable
     // everything Debug/OpenURL wrote since the test began
     protected string log { get { return console.ToString(); } }
 
+    // a fresh launch; a game still running is quit first (Game.start forgets its objects without OnDisable otherwise)
     protected void start(string scene = "loadingMenu")
     {
+        if (started) { Player.quit(); }
         started = true;
         Game.start(scene);
     }

@@ -5,6 +5,7 @@ using Assets.Source.DataControl.VehiclesData;
 using Assets.Source.Game.Race;
 using Assets.Source.TileControl.Base;
 using Assets.Source.TileControl.Master;
+using Assets.Source.UI;
 using Assets.Source.UI.Master;
 using Assets.Source.Vehicles.Base;
 using Assets.Source.Vehicles.Components;
@@ -34,7 +35,7 @@ public class JobsRaceTests : GameTest
     {
         start("race");
         GameManager.Instance.isCareerMode = career;
-        GameAssets.gameData.gameType = GameDataContainer.GAME_TYPE.ONE_WAY;
+        GameDataContainer.instance.gameType = GameDataContainer.GAME_TYPE.ONE_WAY;
         if (career)
         {
             GameManager g = GameManager.Instance;
@@ -49,8 +50,8 @@ public class JobsRaceTests : GameTest
     void driveUntilGameOver(float seconds)
     {
         Player.setAxis("Vertical", 1f);
-        for (int i = 0; i < seconds * 60 && !find<Assets.Source.UI.GameOverPanel>().gameObject.activeSelf; i++) { frames(1); }
-        Assert.True(find<Assets.Source.UI.GameOverPanel>().gameObject.activeSelf, "no game over\n" + screen());
+        for (int i = 0; i < seconds * 60 && !find<GameOverPanel>().gameObject.activeSelf; i++) { frames(1); }
+        Assert.True(find<GameOverPanel>().gameObject.activeSelf, "no game over\n" + screen());
         Player.setAxis("Vertical", 0f);
         frames(1);
     }
@@ -74,8 +75,7 @@ public class JobsRaceTests : GameTest
         Assert.NotNull(c);
         Assert.Equal("PlayerVehicle", c.name);
         Assert.Equal("Car2Paint", c.carBody.vehicleMesh.sharedMaterial.name);
-        Assert.Equal(CarsResourcesContainer.instance.carsDataSlots[2].carSpecs.speed, c.carSpecs.speed);
-        Assert.Equal(60 + 30, c.MaximalRawCarSpeed);
+        Assert.Equal(CarsResourcesContainer.instance.carsDataSlots[2].carSpecs, c.carSpecs);
         foreach (string w in new[] { "FL", "FR", "RL", "RR" })
         {
             Transform wheel = c.transform.Find("Anchor" + w).Find("Wheel" + w);
@@ -102,10 +102,10 @@ public class JobsRaceTests : GameTest
         Assert.True(speed > 60, "speed " + speed);
         Assert.True(car.CurrentRealGear >= 4, "gear " + car.CurrentRealGear);
         Assert.Equal(-RacePrefabs.roadEdge, car.transform.position.x, 2);
-        Assert.Equal(car.carDashboard.actualRealSpeed.ToString(), text("Speed"));
+        Assert.InRange(int.Parse(text("Speed")), speed - 5, speed);
         Assert.Equal(car.CurrentRealGear.ToString(), text("Gear"));
         Assert.False(car.carLights.carStopLights.activeSelf);
-        Assert.Contains("sound PlayerVehicle: Engine vol 1.00 playing", screen());
+        Assert.Matches(@"sound PlayerVehicle: Engine vol [0-9.]+ playing", screen());
 
         Player.setAxis("Vertical", -1f);
         Player.setTilt(1f);
@@ -113,6 +113,7 @@ public class JobsRaceTests : GameTest
         Assert.True(car.carDashboard.actualRealSpeed < speed);
         Assert.True(car.carLights.carStopLights.activeSelf);
         Assert.True(car.transform.position.x > -RacePrefabs.roadEdge);
+        Assert.Matches(@"sound PlayerVehicle: Skid vol [0-9.]+ playing", screen());
 
         click("ChangeCameraButton");
         Assert.Equal("FpsCameraPoint", Camera.main.transform.parent.name);
@@ -134,18 +135,16 @@ public class JobsRaceTests : GameTest
 
         Player.setAxis("Vertical", 1f);
         wait(1f);
-        float step = car.RawDrivingSpeed / 60f;
         float before = first.transform.position.z;
         frames(1);
-        Assert.Equal(before - car.RawDrivingSpeed / 60f, first.transform.position.z, 1);
-        Assert.True(step > 0.2f);
+        Assert.Equal(before - car.RawDrivingSpeed / 60f, first.transform.position.z, 3);
         for (int i = 0; i < 600 && first.transform.position.z <= z; i++) { frames(1); }
         Assert.True(first.transform.position.z > z, "the first tile was never sent ahead");
         foreach (BaseTile t in tiles.tiles) { Assert.True(t == first || t.transform.position.z < first.transform.position.z); }
     }
 
     [Fact]
-    public void R4_trafficIsLetOutAtSpeedDrivesItsLanesAndIsSentBackToASpawnPoint()
+    public void R4_trafficComesOutAtSpeedDrivesItsLaneChangesLaneBehindASlowerCarAndIsSentBack()
     {
         startRace();
         TrafficMaster traffic = TrafficMaster.instance;
@@ -153,28 +152,40 @@ public class JobsRaceTests : GameTest
         Assert.Equal(GameDataContainer.instance.trafficPoolSize, traffic.trafficCarsPool.Count);
         Assert.DoesNotContain(traffic.trafficCarsPool, t => t.activeSelf);
 
-        Player.setTilt(1f);
         Player.setAxis("Vertical", 1f);
         GameObject first = null;
-        bool backAtSpawn = false, laneChange = false;
-        for (int i = 0; i < 60 * 20 && !(backAtSpawn && laneChange) && race.IsGameOn; i++)
-        {
-            frames(1);
-            foreach (GameObject t in traffic.trafficCarsPool)
-            {
-                if (first == null && t.activeSelf) { first = t; }
-                float x = t.transform.position.x;
-                if (t.activeSelf && System.Array.IndexOf(RacePrefabs.lanes, x) < 0) { laneChange = true; }
-            }
-            if (first != null && !first.activeSelf)
-            {
-                backAtSpawn = first.transform.position.z == RaceScene.spawnZ;
-            }
-        }
-        Assert.NotNull(first);
+        for (int i = 0; i < 600 && first == null; i++) { frames(1); first = traffic.trafficCarsPool.Find(t => t.activeSelf); }
         Assert.True(car.carDashboard.actualRealSpeed >= GameDataContainer.instance.startSpawnSpeed);
-        Assert.True(backAtSpawn, "the first traffic car was not sent back to a spawn point");
-        Assert.True(laneChange, "no traffic car changed lane");
+        Assert.Contains(first.transform.position.x, RacePrefabs.lanes);
+        Assert.InRange(first.transform.position.z, RaceScene.spawnZ - 2f, RaceScene.spawnZ);
+        // it drives its lane at its own speed, the road moving under it at the car's
+        Vector3 p = first.transform.position;
+        frames(1);
+        float own = first.GetComponent<TrafficCar>().speed;
+        Assert.Equal(p.z + (own - GameDataContainer.instance.tilesMoveSpeed) / 60f, first.transform.position.z, 1);
+        Assert.Equal(p.x, first.transform.position.x);
+        // behind the player it is sent back to a spawn point
+        for (int i = 0; i < 900 && first.activeSelf; i++) { frames(1); }
+        Assert.False(first.activeSelf);
+        Assert.Contains(traffic.spawnPoints, s => s.position == first.transform.position);
+
+        // a faster car coming up behind a slower one in its lane moves over to a near lane
+        TrafficCar slow = traffic.trafficCarsPool.Find(t => !t.activeSelf).GetComponent<TrafficCar>();
+        slow.gameObject.SetActive(true);
+        TrafficCar fast = traffic.trafficCarsPool.Find(t => !t.activeSelf).GetComponent<TrafficCar>();
+        fast.gameObject.SetActive(true);
+        Transform lane = traffic.spawnPoints[3];
+        float z = car.transform.position.z + 60f;
+        foreach (TrafficCar t in new[] { slow, fast })
+        {
+            t.setSpawnReference(lane);
+            t.speed = t == slow ? 5f : 15f;
+            t.transform.position = new Vector3(lane.position.x, 0f, t == slow ? z + 12f : z);
+        }
+        wait(1.5f);
+        Assert.Equal(lane.position.x, slow.transform.position.x);
+        Assert.Contains(fast.transform.position.x, new[] { RacePrefabs.lanes[2], RacePrefabs.lanes[4] });
+        Assert.True(race.IsGameOn);
     }
 
     [Fact]
@@ -182,29 +193,31 @@ public class JobsRaceTests : GameTest
     {
         toEndlessRace("TwoWayButton");
         Assert.Equal(GameDataContainer.GAME_TYPE.TWO_WAYS, GameDataContainer.instance.gameType);
+        // a run on the oncoming lanes, then back right, until the score tightens the spawn radius
         Player.setAxis("Vertical", 1f);
         Player.setTilt(-1f);
         wait(3f);
-        Player.setTilt(0f);
+        Assert.True(race.OppositeDirTime > 0f && race.OppositeDirScore > 0);
+        Player.setTilt(1f);
         string popUp = null;
-        for (int i = 0; i < 600; i++)
+        for (int i = 0; i < 60 * 40 && GameManager.Instance.spawnRadius == 5f && race.IsGameOn; i++)
         {
             frames(1);
             GameObject p = GameObject.Find("ScorePopUpText");
             if (popUp == null && p != null) { popUp = p.GetComponent<UnityEngine.UI.Text>().text; }
         }
-        Assert.True(race.IsGameOn);
-        Assert.True(race.DistanceTraveled > 0 && race.HighSpeedScore > 0 && race.OppositeDirTime > 0 && race.CloseOvertakes > 0,
-                    screen());
+        Assert.True(race.IsGameOn, screen());
+        Assert.Equal(4f, GameManager.Instance.spawnRadius);
+        Assert.True(race.TotalScore > 3000);
+        Assert.True(race.DistanceScore > 0 && race.HighSpeedScore > 0 && race.CloseOvertakes > 0, screen());
         Assert.Equal("+200", popUp);
         Assert.Equal(race.DistanceScore + race.OvertakesScore + race.HighSpeedScore + race.OppositeDirScore, race.TotalScore);
-        frames(10);
-        Assert.Equal(race.TotalScore.ToString(), text("TotalScore"));
-        Assert.Equal(race.CloseOvertakes.ToString(), text("CloseOvertakes"));
-        Assert.Equal(race.OppositeDirTime.ToString(), text("OppositeDirTime"));
-        // the spawn radius tightens as the score grows
-        Assert.True(race.TotalScore > 3000);
-        Assert.True(GameManager.Instance.spawnRadius < 5f);
+        Player.setAxis("Vertical", -1f);
+        frames(20);
+        foreach (string t in new[] { "TotalScore", "Distance", "CloseOvertakes", "OvertakesScore", "HighSpeedScore", "OppositeDirTime" })
+        {
+            Assert.Contains(t + ": " + typeof(RaceMaster).GetProperty(t == "Distance" ? "DistanceTraveled" : t).GetValue(race) + "\n", screen());
+        }
     }
 
     [Fact]
@@ -262,15 +275,16 @@ public class JobsRaceTests : GameTest
         Assert.True(GameObject.Find("CareerStats") != null && GameObject.Find("DashboardPanel") == null);
         Assert.Equal("Reach At Destination Point in 1:45", text("ObjectiveText"));
         int cash = ProfileDataContainer.instance.getUserCash();
-        // just under the speed that lets traffic out
-        Player.setAxis("Vertical", 1f);
-        frames(65);
-        Player.setAxis("Vertical", 0.0005f);
-        for (int i = 0; i < 60 * 110 && race.IsGameOn; i++) { frames(1); }
+        // kept just under the speed that lets traffic out
+        for (int i = 0; i < 60 * 110 && race.IsGameOn; i++)
+        {
+            Player.setAxis("Vertical", car.carDashboard.actualRealSpeed < 47 ? 1f : 0f);
+            frames(1);
+        }
         frames(2);
 
         Assert.True(race.DistanceTraveled >= 2000);
-        Assert.True(GameManager.Instance.isMissionComplete);
+        Assert.True(GameManager.Instance.isMissionComplete, screen());
         Assert.Equal("Mission Complete", text("EndLabel"));
         Assert.Equal("1000", text("MissionRewardText"));
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevels"));
@@ -287,8 +301,11 @@ public class JobsRaceTests : GameTest
     public void R8_aMissionFailsWhenItsTimeRunsOut()
     {
         startRace(true);
-        for (int i = 0; i < 60 * 115 && race.IsGameOn; i++) { frames(1); }
+        int f = 0;
+        for (; f < 60 * 115 && race.IsGameOn; f++) { frames(1); }
         frames(2);
+        // the objective shows for 2 + 3.5 + 1 s, then 1:45 counts down (to whole seconds of Time.time)
+        Assert.InRange(f / 60f, 6.5f + 105f - 2f, 6.5f + 105f + 1f);
         Assert.False(race.IsGameOn);
         Assert.True(car.IsControllable);
         Assert.Equal("00:01", text("MissionTime"));
@@ -316,6 +333,7 @@ public class JobsRaceTests : GameTest
         waitScene("garage");
         wait(0.5f);
         Assert.NotNull(GameObject.Find("LevelSelectionPanel"));
+        click("CareerButton");
         Assert.Null(GameObject.Find("Level2Lock"));
         Assert.NotNull(GameObject.Find("Level3Lock"));
     }

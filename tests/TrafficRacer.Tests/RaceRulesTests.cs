@@ -135,7 +135,9 @@ public class RaceRulesTests : GameTest
         Assert.Equal(3, tiles.Count);
         float carZ = car.transform.position.z;
         Player.setAxis("Vertical", 1f);
-        // tiles 0, 1, 2, 0, 1, 2 in turn: each, once its trigger (65 from its start) is behind the car, goes 60 past the one before it
+        // tiles 0, 1, 2, 0, 1, 2 in turn: each, once its trigger (tile length + 5 from its start) is behind the car,
+        // goes one tile length past the one before it in the list (the front of the road)
+        float length = RacePrefabs.tileLength;
         for (int n = 0; n < 6; n++)
         {
             BaseTile t = tiles[n % 3], before = tiles[(n + 2) % 3];
@@ -145,8 +147,8 @@ public class RaceRulesTests : GameTest
                 z = t.transform.position.z;
                 frames(1);
             }
-            Assert.True(z + 65f < carZ + 1.01f && z + 65f > carZ - 1.01f, "tile " + t.name + " recycled at z " + z);
-            Assert.Equal(before.transform.position.z + 60f, t.transform.position.z, 2);
+            Assert.True(z + length + 5f < carZ + 1.01f && z + length + 5f > carZ - 1.01f, "tile " + t.name + " recycled at z " + z);
+            Assert.Equal(before.transform.position.z + length, t.transform.position.z, 2);
             for (int i = 0; i < 3; i++)
             {
                 Assert.True(tiles[i] == t || tiles[i].transform.position.z < t.transform.position.z, "tile " + t.name + " is not in front");
