@@ -197,7 +197,7 @@ namespace TrafficRacerUtility
             return type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
         }
 
-        //every instance field of a [Serializable] type and its bases, base first, [NonSerialized] left out
+        //every instance field of a [Serializable] type and its bases, base first
         private static List<FieldInfo> fieldsOf(Type type)
         {
             if (!type.IsDefined(typeof(SerializableAttribute), false))
@@ -208,16 +208,7 @@ namespace TrafficRacerUtility
             var fields = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
             {
-                var declared = new List<FieldInfo>();
-                foreach (FieldInfo field in t.GetFields(FIELDS))
-                {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0)
-                    {
-                        declared.Add(field);
-                    }
-                }
-
-                fields.InsertRange(0, declared);
+                fields.InsertRange(0, t.GetFields(FIELDS));
             }
 
             return fields;
