@@ -147,18 +147,18 @@ public class JobsGarageTests : GameTest
         Assert.Equal(1500, cash);
         Assert.True(shown("PlayButton"));
 
-        // a paint slot: Buy shows while a locked wheel pack is selected (GarageMaster never prices paints)
-        click("WheelSlotButton2");
+        // a locked paint slot shows Buy by its own price, the bought wheel pack still selected
         click("PaintsButton");
         frames(35);
         click("PaintSlotButton#2");
         frames(35);
+        Assert.True(shown("BuyButton"));
         click("BuyButton");
         frames(10);
         Assert.True(cars.paintDataSlots[1].paintSpecs.isUnlocked);
         Assert.Equal(0, cars.paintDataSlots[1].paintSpecs.price);
-        Assert.False(cars.wheelsDataSlots[2].wheelSpecs.isUnlocked);
         Assert.Equal(1000, cash);
+        Assert.True(shown("PlayButton"));
     }
 
     [Fact]

@@ -450,6 +450,7 @@ namespace Assets.Source.GarageSystem
         {
             updateSelectedCarPrice(carSelectionIndex, ref selectedCarPrice);
             updateSelectedWheelPrice(carSelectionIndex, wheelsSelectionIndex, ref selectedWheelPrice);
+            selectedPaintPrice = garageSync.synchronizePaints(paintSelectionIndex).price;
         }
 
         void updateSelectedCarPrice(byte carIndex, ref ushort price)
