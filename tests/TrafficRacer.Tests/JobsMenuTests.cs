@@ -74,8 +74,11 @@ public class JobsMenuTests : GameTest
     [Fact]
     public void M4_PickLevelNextAndUnlockedLocks()
     {
+        // the ordinary route (garage → Play) with 8 levels done: levels 2–9 open, 10–20 locked
+        PlayerPrefs.SetInt("UnlockedLevels", 8);
         toModePanel();
         click("CareerButton");
+        Assert.Equal(Enumerable.Range(2, 19).Select(n => n >= 10), Enumerable.Range(2, 19).Select(n => shown("Level" + n + "Lock")));
         click("Level3");
         frames(30);
         GameManager gm = GameManager.Instance;

@@ -58,11 +58,7 @@ public class CustomScripts : MonoBehaviour
 
     void Start()
     {
-        if (GameManager.Instance.isForLevel)
-        {
-            UnlockLevel();
-
-        }
+        UnlockLevel();
     }
 
     void ManageLevelData(int reward, int distance, int min, int seconds, string objective, int missionNumber)
