@@ -326,6 +326,8 @@ public class JobsRaceTests : GameTest
         frames(5);
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockedLevels"));
         Assert.Equal("race", scene);
+        Assert.NotNull(GameObject.Find("VideoAdNotAvailableDialog"));
+        click("VideoAdNotAvailableOkButton");
 
         Advertisement.setTestAd(ShowResult.Finished);
         click("SkipMissionButton");

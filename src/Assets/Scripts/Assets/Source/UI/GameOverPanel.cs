@@ -110,6 +110,7 @@ namespace Assets.Source.UI {
 
         public void onRewardedVideoFailedToLoad()
         {
+            videoAdNotAvailabelDialog.SetActive(true);
         }
 
         public void onRewardedVideoShown()
