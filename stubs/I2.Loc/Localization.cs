@@ -1,4 +1,5 @@
-// Stand-in for the I2 Localization plug-in: a language source held by the host, the current language, Localize on a Text.
+// Stand-in for the I2 Localization plug-in: a language source held by the host, the current language (kept in PlayerPrefs
+// across launches), Localize on a Text.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,7 +28,7 @@ namespace I2.Loc
             {
                 source[kv.Key] = new Dictionary<string, string>(kv.Value);
             }
-            current = find(startLanguage, true) ?? "";
+            current = find(PlayerPrefs.GetString("CurrentLanguage", startLanguage), true) ?? "";
             Localize.localizeAll();
         }
 
@@ -43,6 +44,7 @@ namespace I2.Loc
                     return;
                 }
                 current = found;
+                PlayerPrefs.SetString("CurrentLanguage", current);
                 Localize.localizeAll();
             }
         }

@@ -41,6 +41,7 @@ public class JobsMenuTests : GameTest
     public void M2_ChangeLanguageAndUnsupportedOne()
     {
         toGarage();
+        Assert.Equal("English", LocalizationManager.CurrentLanguage);
         click("Russian");
         Assert.Equal("Russian", LocalizationManager.CurrentLanguage);
         click("French");
@@ -53,8 +54,9 @@ public class JobsMenuTests : GameTest
         click("LanguageOkButton");
         Assert.False(shown("LanguagePanel"));
         Assert.Equal("German", PlayerPrefs.GetString("LastLanguageButton"));
-        // next run: the panel opened again highlights the remembered button
+        // next run: the language is still German, and the panel opened again highlights the remembered button
         restart();
+        Assert.Equal("German", LocalizationManager.CurrentLanguage);
         click("LanguageButton");
         frames(30);
         Assert.Equal(1.3f, obj("German").transform.localScale.x, 2);
