@@ -57,10 +57,13 @@ public static class RacePrefabs
         box(root, body, new Vector3(1.8f, 1.3f, length));
         TrafficCar car = root.AddComponent<TrafficCar>();
         car.speed = speed;
-        // close overtakes: the player's car passing with its side within 1.1 of this car's side
-        GameObject overtake = child(root, "OvertakeTrigger", Vector3.zero);
-        box(overtake, new Vector3(0f, 0.75f, 0f), new Vector3(4f, 1.1f, length));
-        overtake.AddComponent<OvertakeTrigger>();
+        // close overtakes: the player's car passing with its side within 1.1 of this car's side (a zone beside each side)
+        foreach (float side in new[] { -1.45f, 1.45f })
+        {
+            GameObject overtake = child(root, "OvertakeTrigger", new Vector3(side, 0f, 0f));
+            box(overtake, new Vector3(0f, 0.75f, 0f), new Vector3(1.1f, 1.1f, length));
+            overtake.AddComponent<OvertakeTrigger>();
+        }
         // a car in this box ahead makes it move over to a near lane
         GameObject changeLane = child(root, "ChangeLaneTrigger", new Vector3(0f, 0f, length / 2f + 4.1f));
         box(changeLane, new Vector3(0f, 1.45f, 0f), new Vector3(1.8f, 0.1f, 8f));

@@ -8,9 +8,11 @@ namespace UnityEngine
 {
     public static partial class Player
     {
-        // click the first active scene object of that name (hierarchy order); false if none
+        // click the first active scene object of that name (hierarchy order); false if none.
+        // As in Unity, the Starts still pending (a scene just loaded) run before the input
         public static bool click(string name)
         {
+            runStarts();
             GameObject go = null;
             foreach (GameObject root in sceneObjects())
             {

@@ -263,7 +263,11 @@ public class JobsMenuTests : GameTest
         Assert.False(GameManager.Instance.isRacing);
         click("PlayButton");
         waitScene("loadingGarage", 1);
-        waitScene("garage", 1);
+        // a click in the garage's first frame comes after its Starts, as in Unity
+        for (int i = 0; i < 60 && scene != "garage"; i++) { frames(1); }
+        click("PaintsButton");
+        Assert.True(shown("ClosePaintPanelButton"));
+        Assert.DoesNotContain("Exception", log);
         click("MenuButton");
         waitScene("loadingMenu", 1);
         waitScene("menu", 4);

@@ -225,7 +225,16 @@ public class JobsRaceTests : GameTest
     {
         toEndlessRace("OneWayButton");
         int cash = ProfileDataContainer.instance.getUserCash();
+        // the crash itself is no close overtake: none comes in the crash's frame or after it
+        int crashFrame = int.MaxValue, lastOvertakeFrame = -1;
+        onTrafficCar atCrash = () => crashFrame = Time.frameCount;
+        onOvertake atOvertake = score => lastOvertakeFrame = Time.frameCount;
+        TrafficCar.onAccident += atCrash;
+        OvertakeTrigger.onOvertakeTrigger += atOvertake;
         driveUntilGameOver(30f);
+        TrafficCar.onAccident -= atCrash;
+        OvertakeTrigger.onOvertakeTrigger -= atOvertake;
+        Assert.True(lastOvertakeFrame < crashFrame, "overtake in frame " + lastOvertakeFrame + ", crash in frame " + crashFrame);
         Assert.False(car.IsControllable);
         Assert.Contains(car.carAudio.crashSoundSource.clip.name, new[] { "Crash1", "Crash2" });
         Assert.False(race.IsGameOn);
