@@ -57,8 +57,8 @@ public static class RacePrefabs
         box(root, body, new Vector3(1.8f, 1.3f, length));
         TrafficCar car = root.AddComponent<TrafficCar>();
         car.speed = speed;
-        // close overtakes: the player's car passing with its side within 1.1 of this car's side (a zone beside each side)
-        foreach (float side in new[] { -1.45f, 1.45f })
+        // close overtakes: the player's car passing clear of this car's side (0.9 + its 1.8 width) and within 1.1 of that (a zone beside each side)
+        foreach (float side in new[] { -3.25f, 3.25f })
         {
             GameObject overtake = child(root, "OvertakeTrigger", new Vector3(side, 0f, 0f));
             box(overtake, new Vector3(0f, 0.75f, 0f), new Vector3(1.1f, 1.1f, length));

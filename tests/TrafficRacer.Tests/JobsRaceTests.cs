@@ -225,15 +225,20 @@ public class JobsRaceTests : GameTest
     {
         toEndlessRace("OneWayButton");
         int cash = ProfileDataContainer.instance.getUserCash();
-        // the crash itself is no close overtake: none comes in the crash's frame or after it
+        // the crash itself is no close overtake, even a few tenths off the lane's centre: none comes in the crash's frame or after it
         int crashFrame = int.MaxValue, lastOvertakeFrame = -1;
-        onTrafficCar atCrash = () => crashFrame = Time.frameCount;
+        float crashX = 0f;
+        onTrafficCar atCrash = () => { crashFrame = Time.frameCount; crashX = car.transform.position.x; };
         onOvertake atOvertake = score => lastOvertakeFrame = Time.frameCount;
         TrafficCar.onAccident += atCrash;
         OvertakeTrigger.onOvertakeTrigger += atOvertake;
-        driveUntilGameOver(30f);
+        Player.setTilt(-1f);
+        frames(3);
+        Player.setTilt(0f);
+        driveUntilGameOver(40f);
         TrafficCar.onAccident -= atCrash;
         OvertakeTrigger.onOvertakeTrigger -= atOvertake;
+        Assert.InRange(crashX, -1f, -0.1f);
         Assert.True(lastOvertakeFrame < crashFrame, "overtake in frame " + lastOvertakeFrame + ", crash in frame " + crashFrame);
         Assert.False(car.IsControllable);
         Assert.Contains(car.carAudio.crashSoundSource.clip.name, new[] { "Crash1", "Crash2" });
