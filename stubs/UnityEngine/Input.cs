@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input (Unity cannot be had here): values set by the host through Player.
+// Stand-in for UnityEngine's Input and Screen (Unity cannot be had here): values set by the host through Player.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,5 +27,11 @@ namespace UnityEngine
             upPending = false;
         }
         internal static void endFrame() { upThisFrame = false; }
+    }
+
+    // the player's screen, 1920 pixels wide: the host's mouse positions lie in it
+    public sealed class Screen
+    {
+        public static int width { get { return 1920; } }
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Assets.Source.DataControl.CarsData.Components;
 using Assets.Source.DataControl.Profile;
 using Assets.Source.DataControl.VehiclesData;
@@ -164,5 +165,18 @@ public class DataRulesTests : GameTest
         cars.loadContainer();
         Assert.False(cars.carsDataSlots[2].carSpecs.isUnlocked);
         Assert.Contains("created <b>cars</b>", log.Substring(before.Length));
+
+        // a car slot gone from the asset, a wheel pack and a paint added since the save: the slots both hold load
+        cars.carsDataSlots[1].carSpecs.isUnlocked = cars.wheelsDataSlots[2].wheelSpecs.isUnlocked = cars.paintDataSlots[2].paintSpecs.isUnlocked = true;
+        cars.saveContainer();
+        cars.carsDataSlots = cars.carsDataSlots[..2];
+        cars.wheelsDataSlots = cars.wheelsDataSlots.Append(new WheelDataSlot { wheelSpecs = new WheelSpecifications(false, 1500) }).ToArray();
+        cars.paintDataSlots = cars.paintDataSlots.Append(new PaintDataSlot { paintSpecs = new PaintSpecifications(false, 1500) }).ToArray();
+        cars.carsDataSlots[1].carSpecs.isUnlocked = cars.wheelsDataSlots[2].wheelSpecs.isUnlocked = cars.paintDataSlots[2].paintSpecs.isUnlocked = false;
+        before = log;
+        cars.loadContainer();
+        Assert.DoesNotContain("[Create report]", log.Substring(before.Length));
+        Assert.True(cars.carsDataSlots[1].carSpecs.isUnlocked && cars.wheelsDataSlots[2].wheelSpecs.isUnlocked && cars.paintDataSlots[2].paintSpecs.isUnlocked);
+        Assert.Equal(new WheelSpecifications(false, 1500), cars.wheelsDataSlots[3].wheelSpecs);
     }
 }

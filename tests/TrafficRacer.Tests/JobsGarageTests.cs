@@ -71,6 +71,18 @@ public class JobsGarageTests : GameTest
         Player.setMouse(1000, 100, false);
         frames(30);
         Assert.True(turn(y1, t.eulerAngles.y) < -20f, "swipe did not turn the car: " + turn(y1, t.eulerAngles.y));
+        // a short drag (100 px in 10 frames) turns it as far low or high on the screen
+        float[] turns = new float[2];
+        for (int k = 0; k < 2; k++)
+        {
+            frames(60);
+            float y = k == 0 ? 100f : 1000f, from = t.eulerAngles.y;
+            for (int x = 500; x <= 600; x += 10) { Player.setMouse(x, y, true); frames(1); }
+            Player.setMouse(600, y, false);
+            frames(60);
+            turns[k] = turn(from, t.eulerAngles.y);
+        }
+        Assert.True(turns[0] < 0f && System.Math.Abs(turns[0] - turns[1]) < 0.5f, "turns " + turns[0] + " and " + turns[1]);
     }
 
     [Fact]
@@ -225,7 +237,9 @@ public class JobsGarageTests : GameTest
         toGarage();
         nextCar();
         click("UnlockCarButton");
-        Assert.False(shown("VideoAdNotAvailableDialog"));
+        Assert.True(shown("VideoAdNotAvailableText"));
+        click("VideoAdDialogOkButton");
+        Assert.False(shown("VideoAdNotAvailableText"));
         Advertisement.setTestAd(ShowResult.Failed);
         click("UnlockCarButton");
         Assert.True(shown("VideoAdNotAvailableText"));

@@ -147,6 +147,8 @@ public class JobsRaceTests : GameTest
     public void R4_trafficComesOutAtSpeedDrivesItsLaneChangesLaneBehindASlowerCarAndIsSentBack()
     {
         startRace();
+        // whatever lane the random traffic takes, touching it is a hit, not a crash that would stop it
+        GameDataContainer.instance.allowedMaximumOfSpeedDifference = 1000f;
         TrafficMaster traffic = TrafficMaster.instance;
         wait(2f);
         Assert.Equal(GameDataContainer.instance.trafficPoolSize, traffic.trafficCarsPool.Count);
@@ -193,6 +195,8 @@ public class JobsRaceTests : GameTest
     {
         toEndlessRace("TwoWayButton");
         Assert.Equal(GameDataContainer.GAME_TYPE.TWO_WAYS, GameDataContainer.instance.gameType);
+        // traffic touched on the way is a hit, not a crash, whatever lanes the random traffic takes
+        GameDataContainer.instance.allowedMaximumOfSpeedDifference = 1000f;
         // a run on the oncoming lanes, then back right, until the score tightens the spawn radius
         Player.setAxis("Vertical", 1f);
         Player.setTilt(-1f);

@@ -87,6 +87,8 @@ namespace Assets.Source.DataControl.VehiclesData
         // called when just aftes creation of scriptable object
         public override void createContainerData()
         {
+            resetContainer();
+
             var carsDataObject = new CarsDataObject(carsDataSlots, wheelsDataSlots,
                 paintDataSlots, vehicleCreator);
 
@@ -96,8 +98,6 @@ namespace Assets.Source.DataControl.VehiclesData
 
             DataSerializer.WriteToBinaryFile(fileFullPath, carsDataObject);
             Debug.Log("<color=red>[Create report] created <b>cars</b> resources</color>" + "\npath: " + fileFullPath);
-
-            resetContainer();
         }
 
         //to prevent change of value and deal great harm to game if we reset 

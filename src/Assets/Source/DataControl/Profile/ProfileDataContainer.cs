@@ -37,10 +37,11 @@ namespace Assets.Source.DataControl.Profile
         public void subtractCash(ushort amount)
         {
             userCash -= amount;
-            PlayerPrefs.SetInt("UserEarningPreff", userCash);
 
             if (userCash < 0)
                 userCash = 0;
+
+            PlayerPrefs.SetInt("UserEarningPreff", userCash);
         }
 
         public void setHighestScoreOneWay(int amount)
@@ -100,6 +101,8 @@ namespace Assets.Source.DataControl.Profile
         public override void createContainerData()
         {
             //reset to new state and save this state, making default file for future usages
+            resetContainer();
+
             ProfileDataObject obj = new ProfileDataObject(userCash, highestScoreOneWay, highestScoreTwoWays);
 
             const string baseName = "ProfileData.dat";
@@ -108,8 +111,6 @@ namespace Assets.Source.DataControl.Profile
             DataSerializer.WriteToBinaryFile(fullPath, obj);
 
             Debug.Log("<color=red>[Create report] created <b>profile</b> data</color>\npath: " + fullPath);
-            
-            resetContainer();
         }
 
         public override void resetContainer()

@@ -16,8 +16,8 @@ namespace Assets.Source.UI.Components
             if (_textMeshInstance != null && _textMeshInstance != this)
             {
                 DestroyImmediate(_textMeshInstance.gameObject);
-                _textMeshInstance = this;
             }
+            _textMeshInstance = this;
 
             initializeCustomMono();
             _textMesh = GetComponent<TextMesh>();

@@ -154,6 +154,10 @@ namespace Assets.Source.UI.Master
             {
                 Advertisement.Show(zoneId, options);
             }
+            else
+            {
+                vidoeAdNotAvailableDialog.SetActive(true);
+            }
         }
 
         private void AdCallbackhanler(ShowResult result)

@@ -107,6 +107,7 @@ namespace Assets.Source.UI.Master
 
             if (RaceMaster.instance.TotalScore > 7500 && radiusChangeto5 == true)
             {
+                radiusChangeto5 = false;
                 radiusChangeto3 = false;
                 GameManager.Instance.spawnRadius = 2.0f;
             }

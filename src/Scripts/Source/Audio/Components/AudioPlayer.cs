@@ -118,7 +118,7 @@ namespace Assets.Source.Audio.Components
                 {
                     if (!IsCurrentlyPlaying)
                     {
-                        IsCurrentlyPlaying = true;
+                        _isCurrentlyPlaying = true;
                         audioSource.Play();
                     }
 
@@ -127,7 +127,7 @@ namespace Assets.Source.Audio.Components
 
                 else if (IsCurrentlyPlaying)
                 {
-                    IsCurrentlyPlaying = false;
+                    _isCurrentlyPlaying = false;
                     audioSource.Pause();
                 }
             }

@@ -47,7 +47,7 @@ namespace Assets.Source.DataControl.Components
 
         public void recreateCarsDataSlots(ref CarDataSlot[] carsDataSlotsRef)
         {
-            for (byte i = 0; i < carsSpecifications.Length; i++)
+            for (byte i = 0; i < carsSpecifications.Length && i < carsDataSlotsRef.Length; i++)
             {
                 carsDataSlotsRef[i].carSpecs = carsSpecifications[i];
             }
@@ -72,7 +72,7 @@ namespace Assets.Source.DataControl.Components
 
         public void recreateWheelsDataSlots(ref WheelDataSlot[] wheelsDataSlotsRef)
         {
-            for (byte i = 0; i < wheelsDataSlotsRef.Length; i++)
+            for (byte i = 0; i < wheelsDataSlotsRef.Length && i < wheelsSpecifications.Length; i++)
             {
                 wheelsDataSlotsRef[i].wheelSpecs = wheelsSpecifications[i];
             }
@@ -97,7 +97,7 @@ namespace Assets.Source.DataControl.Components
 
         public void recreatePaintsDataSlots(ref PaintDataSlot[] paintsDataSlotsRef)
         {
-            for (byte i = 0; i < paintsDataSlotsRef.Length; i++)
+            for (byte i = 0; i < paintsDataSlotsRef.Length && i < paintsSpecification.Length; i++)
             {
                 paintsDataSlotsRef[i].paintSpecs = paintsSpecification[i];
             }

@@ -15,8 +15,10 @@ namespace Assets.Source.Loading {
         public float rotationSpeed = 30; //Speed at which it rotates
 
         private bool isLoadingShown = true;
+        private float defaultLoadingScreenDuration;
 
         public void Start() {
+            defaultLoadingScreenDuration = loadingScreenDuration;
             showLoading(true);
         }
 
@@ -60,7 +62,7 @@ namespace Assets.Source.Loading {
 
             if (loadingScreenDuration <= 0) {
                 isLoadingShown = false;
-                loadingScreenDuration = 3;
+                loadingScreenDuration = defaultLoadingScreenDuration;
             }
         }
 

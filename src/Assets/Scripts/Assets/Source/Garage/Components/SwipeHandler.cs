@@ -22,7 +22,7 @@ namespace Assets.Source.UI.Components
 
         public void updateSwipe() {
             if (Input.GetMouseButton(0)) {
-                _currentPosition = Vector3.Normalize(Input.mousePosition);
+                _currentPosition = Input.mousePosition / Screen.width;
                 _currentPosition.x = Mathf.Clamp(_currentPosition.x, 0, 1);
 
                 if (!_isReset) {
@@ -32,7 +32,7 @@ namespace Assets.Source.UI.Components
 
                 _deltaX = -1 * Mathf.Clamp(Mathf.Abs(_currentPosition.x) - Mathf.Abs(_lastPosition.x), -0.01f, 0.01f);
 
-                _lastPosition = Vector3.Normalize(Input.mousePosition);
+                _lastPosition = Input.mousePosition / Screen.width;
                 _lastPosition.x = Mathf.Clamp(_lastPosition.x, 0, 1);
             }
             if (Input.GetMouseButtonUp(0)) {

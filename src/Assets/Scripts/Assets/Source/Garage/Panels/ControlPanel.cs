@@ -66,6 +66,9 @@ namespace Assets.Source.UI
             if (Advertisement.IsReady(zone)) {
                 Advertisement.Show(zone, options);
             }
+            else {
+                videoAdNotAvailableDialog.SetActive(true);
+            }
         }
 
         void AdCallbackhanler(ShowResult result) {
