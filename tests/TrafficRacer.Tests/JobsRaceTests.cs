@@ -369,7 +369,13 @@ public class JobsRaceTests : GameTest
             string target = button == "RestartButton" ? "race" : button == "MenuButton" ? "menu" : "garage";
             waitScene(target, 15f);
             wait(0.5f);
-            if (target == "race") { Assert.True(race.IsGameOn && car.IsControllable && car.RawDrivingSpeed < 20f); }
+            if (target == "race")
+            {
+                Assert.True(race.IsGameOn && car.IsControllable && car.RawDrivingSpeed < 20f);
+                // the last race's overtakes tracker has left the overtake event: only the new one counts
+                var e = typeof(OvertakeTrigger).GetField("onOvertakeTrigger", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                Assert.Single(((System.Delegate)e.GetValue(null)).GetInvocationList());
+            }
             if (target == "garage")
             {
                 bool levels = button == "LevelButton";

@@ -5,6 +5,7 @@ using Assets.Source.Game.Race;
 using Assets.Source.TileControl.Base;
 using Assets.Source.TileControl.Master;
 using Assets.Source.Vehicles.Base;
+using Assets.Source.Vehicles.Components;
 using Assets.Source.Vehicles.TrafficCars;
 using UnityEngine;
 using Xunit;
@@ -16,10 +17,11 @@ public class RaceRulesTests : GameTest
     RaceMaster race { get { return RaceMaster.instance; } }
 
     // the race scene; traffic held back (it only starts above startSpawnSpeed) so that only the test's cars meet the player
-    void startRace(GameDataContainer.GAME_TYPE type = GameDataContainer.GAME_TYPE.ONE_WAY)
+    void startRace(GameDataContainer.GAME_TYPE type = GameDataContainer.GAME_TYPE.ONE_WAY, float minimalRawSpeed = 10f)
     {
         start("race");
         GameAssets.gameData.gameType = type;
+        GameAssets.gameData.minimalRawSpeed = minimalRawSpeed;
         GameAssets.gameData.startSpawnSpeed = 10000f;
         wait(1f);
         Assert.NotNull(car);
@@ -46,9 +48,10 @@ public class RaceRulesTests : GameTest
     [Fact]
     public void gearsChangeAtTheThresholdsOfTheCarsTopSpeed()
     {
-        startRace();
+        // no minimal speed, so that the car slows down into the first gears too
+        startRace(GameDataContainer.GAME_TYPE.ONE_WAY, 0f);
         // real thresholds: 2.2 * 60 / 21 * (1, 3, 6, 10, 15, 21) = 6.29, 18.86, 37.71, 62.86, 94.29, 132 (km/h, truncated)
-        (float raw, int gear)[] cases = { (10f, 3), (17f, 3), (17.5f, 4), (28.5f, 4), (29f, 5), (42.8f, 5), (43.3f, 6), (60f, 6), (10f, 3) };
+        (float raw, int gear)[] cases = { (10f, 3), (17f, 3), (17.5f, 4), (28.5f, 4), (29f, 5), (42.8f, 5), (43.3f, 6), (60f, 6), (10f, 3), (6f, 2), (2f, 1) };
         foreach (var c in cases)
         {
             car.RawDrivingSpeed = c.raw;
@@ -64,9 +67,9 @@ public class RaceRulesTests : GameTest
     public void speedStaysBetweenTheMinimumAndTheCarsLimit()
     {
         startRace();
-        // braking cannot go under minimalRawSpeed 10 (the coast drop 0.1/s of the frame comes after the clamp)
+        // braking and the coast drop cannot go under minimalRawSpeed 10
         drive(-1f, 3f);
-        Assert.Equal(10f - 0.1f / 60f, car.RawDrivingSpeed, 4);
+        Assert.Equal(10f, car.RawDrivingSpeed, 4);
         // gas in gear 3: + ratio 1.8 * map(limit 60 → 10..20 = 16) per second
         float before = car.RawDrivingSpeed;
         drive(1f, 1f / 60f);
@@ -114,6 +117,12 @@ public class RaceRulesTests : GameTest
         opp = race.OppositeDirScore;
         drive(1f, 2f);
         Assert.Equal(opp, race.OppositeDirScore);
+        // a tracker taken off the triggers follows them no more
+        OppositeDirectionTracker off = new OppositeDirectionTracker();
+        off.unsubscribe();
+        opposite.OnTriggerEnter(body);
+        Assert.False(off.IsEnabled);
+        opposite.OnTriggerExit(body);
 
         // close overtakes: 200 x combo (1, 2, 3) while each comes within 3 s of the last; then the combo starts again
         int[] expected = { 200, 600, 1200, 1400 };
@@ -124,6 +133,18 @@ public class RaceRulesTests : GameTest
             Assert.Equal(i + 1, race.CloseOvertakes);
             Assert.Equal(expected[i], race.OvertakesScore);
         }
+        // a car's zone pays once in 3 s, once more after them, then holds for 3 s again
+        OvertakeTrigger zone = traffic(4, 20f, car.RawDrivingSpeed).GetComponentInChildren<OvertakeTrigger>();
+        frames(1);
+        int[] paid = new int[3];
+        for (int k = 0; k < 3; k++)
+        {
+            zone.OnTriggerEnter(body);
+            zone.OnTriggerEnter(body);
+            paid[k] = race.CloseOvertakes;
+            wait(k == 0 ? 3.2f : 0.1f);
+        }
+        Assert.Equal(new[] { 5, 6, 6 }, paid);
         Assert.True(race.IsGameOn);
     }
 
@@ -154,6 +175,21 @@ public class RaceRulesTests : GameTest
                 Assert.True(tiles[i] == t || tiles[i].transform.position.z < t.transform.position.z, "tile " + t.name + " is not in front");
             }
         }
+    }
+
+    [Fact]
+    public void aChangeLaneTriggerLeftByTheLastCarStaysClear()
+    {
+        startRace();
+        // a traffic car off the road beside the player, at its speed: nothing but its own colliders near its trigger
+        ChangeLaneTrigger ahead = traffic(0, 20f, car.RawDrivingSpeed).GetComponentInChildren<ChangeLaneTrigger>();
+        Collider other = car.GetComponent<Collider>();
+        frames(1);
+        ahead.OnTriggerEnter(other);
+        Assert.False(ahead.IsPerimeterClear);
+        ahead.OnTriggerExit(other);
+        wait(2.5f);
+        Assert.True(ahead.IsPerimeterClear);
     }
 
     [Fact]

@@ -85,16 +85,9 @@ namespace Assets.Source.Game.Components
 
         public void subscribe()
         {
-            OppositeDirectionTrigger.onEnter += () =>
-            {
-                IsEnabled = true;           
-            };
+            OppositeDirectionTrigger.onEnter += enableTracker;
 
-            OppositeDirectionTrigger.onExit += () =>
-            {
-                IsEnabled = false;
-            };
-            
+            OppositeDirectionTrigger.onExit += disableTracker;
         }
 
         public void unsubscribe()
@@ -103,15 +96,19 @@ namespace Assets.Source.Game.Components
             //than class itself destroyed...same with all methods that subscribe/unsubscribe to an event
             //consider unsubscribing at area of safely accessible memory OR not release memory at all
 
-            OppositeDirectionTrigger.onEnter -= () =>
-            {
-                IsEnabled = true;
-            };
+            OppositeDirectionTrigger.onEnter -= enableTracker;
 
-            OppositeDirectionTrigger.onExit -= () =>
-            {
-                IsEnabled = false;
-            };
+            OppositeDirectionTrigger.onExit -= disableTracker;
+        }
+
+        private void enableTracker()
+        {
+            IsEnabled = true;
+        }
+
+        private void disableTracker()
+        {
+            IsEnabled = false;
         }
     }
 }

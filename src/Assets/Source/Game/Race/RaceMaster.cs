@@ -238,6 +238,8 @@ namespace Assets.Source.Game.Race
         {
             BasePlayerCar.onPlayerRef += receivePlayerReference;
             TrafficCar.onAccident += receiveHitAccident;
+            if (_overtakesTracker != null) _overtakesTracker.subscribe();
+            if (_oppDirTracker != null) _oppDirTracker.subscribe();
         }
 
         public void unsubscribe ()
@@ -245,6 +247,7 @@ namespace Assets.Source.Game.Race
             BasePlayerCar.onPlayerRef -= receivePlayerReference;
             TrafficCar.onAccident -= receiveHitAccident;
             if (_overtakesTracker != null) _overtakesTracker.unsubscribe();
+            if (_oppDirTracker != null) _oppDirTracker.unsubscribe();
         }
     }
 }

@@ -626,11 +626,9 @@ namespace Assets.Source.Vehicles.Base
 
                 if (!this._isCrashSoundPlayed)
                 {
-                    this._isPlayingGearShiftSound = true;
+                    this._isCrashSoundPlayed = true;
                     this.carAudio.crashSoundSource.Play();
                 }
-
-                this._isCrashSoundPlayed = false;
             }
         }
 

@@ -69,9 +69,13 @@ namespace Assets.Source.Vehicles.Components
 
                 Collider[] playerNearPerimeter = Physics.OverlapSphere(cTransform.position, 5f);
 
-                if (playerNearPerimeter.Length > 0)
+                foreach (Collider near in playerNearPerimeter)
                 {
-                    IsPerimeterClear = false;
+                    //the own car's colliders are always in range
+                    if (!near.transform.IsChildOf(cTransform.parent))
+                    {
+                        IsPerimeterClear = false;
+                    }
                 }
             }
         }

@@ -49,6 +49,7 @@ namespace Assets.Source.Vehicles.Components
                 if (_delayTimer <= 0)
                 {
                     _wasTriggered = false;
+                    _delayTimer = 3f;
                 }
             }
         }

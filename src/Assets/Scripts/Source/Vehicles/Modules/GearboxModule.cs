@@ -96,6 +96,11 @@ namespace Assets.Source.Vehicles.Modules
                         master.CurrentRawGear = (byte)(i);
                     }
                 }
+                else if (actualSpeed < _changeGearRealSpeedValues[i])
+                {
+                    master.CurrentRealGear = (byte)(i + 1);
+                    master.CurrentRawGear = (byte)(i);
+                }
             }
         }
 

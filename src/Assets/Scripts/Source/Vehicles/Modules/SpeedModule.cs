@@ -45,8 +45,8 @@ namespace Assets.Source.Vehicles.Modules
         public void updateModule (Controls controls)
         {
             updateAccelBrake(controls);
-            restrictCurrentSpeed();
             updateDropSpeed();
+            restrictCurrentSpeed();
         }
 
         public void initializeModule ()
