@@ -34,8 +34,8 @@ public class CareerMode : MonoBehaviour
 	public int current_time;
     private int minutes;
     private int seconds;
-    private int tempDist;
-    private int traveledDist;
+    private int missionDistance;
+    private int startDistance;
 	// mission completed
 	private bool isMissionCompleted;
 	// mission started
@@ -94,7 +94,7 @@ public class CareerMode : MonoBehaviour
             LeanTween.move(overtakeMissionDialog, Vector3.zero, 0.3f);
 
         }
-		traveledDist =RaceMaster.instance.DistanceTraveled;
+		startDistance =RaceMaster.instance.DistanceTraveled;
 		current_time = (int) Time.time;
 		isMissionStart = true;
 	}
@@ -127,10 +127,10 @@ public class CareerMode : MonoBehaviour
 		
 	}
 	
-	void CalculatePrefix(int temp_seconds)
+	void CalculatePrefix(int secondsLeft)
 	{
 		
-		if(temp_seconds > 9)
+		if(secondsLeft > 9)
 		{
 			seconds_prefix = string.Empty;
 		}
@@ -150,20 +150,20 @@ public class CareerMode : MonoBehaviour
 	
 	void Timer()
 	{
-        int seconds = this.seconds - ((int) Time.time - current_time);
-        if (minutes > 0 || (seconds) > 0)
+        int secondsLeft = this.seconds - ((int) Time.time - current_time);
+        if (minutes > 0 || (secondsLeft) > 0)
         {
-            if (seconds == 0)
+            if (secondsLeft == 0)
             {
                 current_time = (int) Time.time;
-                seconds = 59;
+                secondsLeft = 59;
                 this.seconds = 59;
                 minutes--;
             }
-            CalculatePrefix(seconds);
+            CalculatePrefix(secondsLeft);
 
-            missionTime.text = minutes_prefix + minutes + ":" + seconds_prefix + seconds;
-            if (seconds == 10 && minutes == 0)
+            missionTime.text = minutes_prefix + minutes + ":" + seconds_prefix + secondsLeft;
+            if (secondsLeft == 10 && minutes == 0)
             {
                 LeanTween.alpha(missionTime.gameObject.GetComponent<RectTransform>(), 0f, 1f).setLoopPingPong();
                 missionTime.color = Color.red;
@@ -188,10 +188,10 @@ public class CareerMode : MonoBehaviour
 	
 	void DestinationMission( int distanceToTraveled)
 	{
-        tempDist = RaceMaster.instance.DistanceTraveled - traveledDist;
-		float val = (float)tempDist/ distanceToTraveled;
-		racingCar.localPosition = new Vector2((val * 400)- 200,racingCar.transform.localPosition.y);
-		if( tempDist >= distanceToTraveled)
+        missionDistance = RaceMaster.instance.DistanceTraveled - startDistance;
+		float progress = (float)missionDistance/ distanceToTraveled;
+		racingCar.localPosition = new Vector2((progress * 400)- 200,racingCar.transform.localPosition.y);
+		if( missionDistance >= distanceToTraveled)
 		{
 			isMissionCompleted = true;
 			if(PlayerPrefs.GetInt("UnlockedLevels") == GameManager.Instance.currentMissionNumber)
@@ -206,10 +206,10 @@ public class CareerMode : MonoBehaviour
 	
 	void DistanceMission(int distanceToTraveled)
 	{
-		 tempDist = RaceMaster.instance.DistanceTraveled - traveledDist;
-		 leftDistanceText.text = string.Empty + (GameManager.Instance.flagDistance/1000f - tempDist/1000f);
+		 missionDistance = RaceMaster.instance.DistanceTraveled - startDistance;
+		 leftDistanceText.text = string.Empty + (GameManager.Instance.flagDistance/1000f - missionDistance/1000f);
 		
-		if( tempDist >= distanceToTraveled)
+		if( missionDistance >= distanceToTraveled)
 		{
 			isMissionCompleted = true;
 			if(PlayerPrefs.GetInt("UnlockedLevels") == GameManager.Instance.currentMissionNumber)

@@ -203,7 +203,7 @@ namespace Assets.Source.GarageSystem
 
         void updateCarSelection(ref byte index, List<GarageCar> cars)
         {
-            byte counter = (byte)cars.Count;
+            byte carsCount = (byte)cars.Count;
             byte lastIndex = (byte)(cars.Count - 1);
 
             if(index > lastIndex)
@@ -216,7 +216,7 @@ namespace Assets.Source.GarageSystem
                 index = 0;
             }
 
-            for(byte i = 0; i < counter; i++)
+            for(byte i = 0; i < carsCount; i++)
             {
                 if(i != index)
                 {
@@ -257,7 +257,7 @@ namespace Assets.Source.GarageSystem
 
         void updatePaintSelection(ref byte index, List<GaragePaint> paints)
         {
-            byte counter = (byte)paints.Count;
+            byte paintsCount = (byte)paints.Count;
             byte lastIndex = (byte)(paints.Count - 1);
 
             if (index > lastIndex)
@@ -270,7 +270,7 @@ namespace Assets.Source.GarageSystem
                 index = 0;
             }
 
-            for (byte i = 0; i < counter; i++)
+            for (byte i = 0; i < paintsCount; i++)
             {
                 if (i != index)
                 {
@@ -299,8 +299,8 @@ namespace Assets.Source.GarageSystem
 
         void updateCarSelectionIndex(object val)
         {
-            int newIndex = (int)val;
-            carSelectionIndex += (byte)newIndex;
+            int direction = (int)val;
+            carSelectionIndex += (byte)direction;
         }
 
         void updateWheelsSelectionIndex(object val)

@@ -16,7 +16,7 @@ namespace Assets.Source.TileControl.Components
         public Vector3 _tilePosition;
         public BasePlayerCar _playerCarRef;
         public bool _wasTriggered;
-        public bool _isEqual;
+        public bool _hasPlayerPassed;
         public bool UseCollider;
 
         public Vector3 _tempPosition = Vector3.zero;
@@ -50,8 +50,8 @@ namespace Assets.Source.TileControl.Components
             _playerPosition = _playerCarRef.cTransform.position;
             _tilePosition = cTransform.position;
 
-            _isEqual = (_playerPosition.z - _tilePosition.z) > .0001f;
-            if (_isEqual)
+            _hasPlayerPassed = (_playerPosition.z - _tilePosition.z) > .0001f;
+            if (_hasPlayerPassed)
             {
                 reportToMaster(tile);
             }

@@ -100,9 +100,9 @@ namespace Assets.Source.DataControl.Master
         //check if current session is first of this version
         private bool IsFirstRun()
         {
-            var isFirstRun = PlayerPrefs.HasKey("run0");
+            var hasRunBefore = PlayerPrefs.HasKey("run0");
             
-            if (!isFirstRun)
+            if (!hasRunBefore)
             {
                 PlayerPrefs.SetString("run0", "check");
                 Debug.Log("First launch. Resetting all data containers.");

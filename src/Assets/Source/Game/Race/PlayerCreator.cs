@@ -31,7 +31,7 @@ namespace Assets.Source.Game.Race
         private WheelsAnchors wheelsAnchors;
         private List<Transform> wheelsTransforms = new List<Transform>();
 
-        private MeshRenderer playerCarMeshFilter = null;
+        private MeshRenderer playerCarMeshRenderer = null;
         private Transform partsParent = null;
 
 
@@ -72,21 +72,21 @@ namespace Assets.Source.Game.Race
 
             playerCarComponent.initializeSpecifications (playerCarSpecs);
 
-            Axle axle_1 = new Axle ();
-            Axle axle_2 = new Axle ();
+            Axle frontAxle = new Axle ();
+            Axle rearAxle = new Axle ();
 
-            axle_1.axleType = Axle.AXLE.FRONT;
-            axle_2.axleType = Axle.AXLE.REAR;
+            frontAxle.axleType = Axle.AXLE.FRONT;
+            rearAxle.axleType = Axle.AXLE.REAR;
 
-            axle_1.leftWheel = wheelObjFL;
-            axle_1.rightWheel = wheelObjFR;
+            frontAxle.leftWheel = wheelObjFL;
+            frontAxle.rightWheel = wheelObjFR;
 
-            axle_2.leftWheel = wheelObjRL;
-            axle_2.rightWheel = wheelObjRR;
+            rearAxle.leftWheel = wheelObjRL;
+            rearAxle.rightWheel = wheelObjRR;
 
             playerCarComponent.carWheels.axles = new List<Axle> (2);
-            playerCarComponent.carWheels.axles.Add (axle_1);
-            playerCarComponent.carWheels.axles.Add (axle_2);
+            playerCarComponent.carWheels.axles.Add (frontAxle);
+            playerCarComponent.carWheels.axles.Add (rearAxle);
 
             playerCarComponent.carWheels.wheelTurnAngle = GameDataContainer.instance.wheelTurnAngle;
 
@@ -95,7 +95,7 @@ namespace Assets.Source.Game.Race
             playerCarComponent.carPhysics.sideTiltAmount = GameDataContainer.instance.sideTiltAmount;
 
             playerCarComponent.carBody.vehicleBodyTransform = partsParent;
-            playerCarComponent.carBody.vehicleMesh = playerCarMeshFilter;
+            playerCarComponent.carBody.vehicleMesh = playerCarMeshRenderer;
             playerCarComponent.carBody.paintColor = playerCarPaintColor;
 
             playerCarComponent.carAudio.engineSource = playerCarComponent.gameObject.AddComponent<AudioSource> ();
@@ -126,7 +126,7 @@ namespace Assets.Source.Game.Race
 
             wheelsAnchors = vehicle.GetComponent<GarageCar>().wheelsAnchors;
 
-            playerCarMeshFilter = vehicle.GetComponent<GarageCar>().bodyMeshObject;
+            playerCarMeshRenderer = vehicle.GetComponent<GarageCar>().bodyMeshObject;
             partsParent = vehicle.GetComponent<GarageCar>().partsParentTransform;
 
 

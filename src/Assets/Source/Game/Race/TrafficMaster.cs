@@ -103,19 +103,19 @@ namespace Assets.Source.Game.Race
                 randomCarIndex = (byte) Random.Range (0, maxCarIndex);
                 randomSpawnIndex = (byte) Random.Range (0, maxSpawnIndex);
 
-                GameObject object_1 = TrafficResourcesContainer.instance.trafficCars[randomCarIndex].gameObject;
-                GameObject object_2;
+                GameObject trafficCarPrefab = TrafficResourcesContainer.instance.trafficCars[randomCarIndex].gameObject;
+                GameObject trafficCarObject;
 
-                object_2 = (GameObject) Instantiate (object_1, spawnPoints[randomSpawnIndex].position, Quaternion.identity);
-                object_2.name = object_2.name + " " + i;
+                trafficCarObject = (GameObject) Instantiate (trafficCarPrefab, spawnPoints[randomSpawnIndex].position, Quaternion.identity);
+                trafficCarObject.name = trafficCarObject.name + " " + i;
 
-                TrafficCar carScript = object_2.GetComponent<TrafficCar>();
+                TrafficCar carScript = trafficCarObject.GetComponent<TrafficCar>();
                 carScript.setSpawnReference (spawnPoints[randomSpawnIndex]);
 
-                object_2.SetActive (false);
-                object_2.transform.parent = ContainerMaster.instance.trafficContainer;
+                trafficCarObject.SetActive (false);
+                trafficCarObject.transform.parent = ContainerMaster.instance.trafficContainer;
 
-                trafficCarsPool.Add (object_2);
+                trafficCarsPool.Add (trafficCarObject);
             }
         }
 

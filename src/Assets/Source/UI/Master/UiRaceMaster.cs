@@ -60,7 +60,7 @@ namespace Assets.Source.UI.Master
         private bool isToPlay = true;
         private bool radiusChangeto4 = true;
         private bool radiusChangeto3 = true;
-        private bool radiusChangeto5 = true;
+        private bool radiusChangeto2 = true;
 
         //////
         //=========================================================[===UNITY CALLS===]=========================================================\\
@@ -105,9 +105,9 @@ namespace Assets.Source.UI.Master
         private void updateDashboardUi()
 		{
 
-            if (RaceMaster.instance.TotalScore > 7500 && radiusChangeto5 == true)
+            if (RaceMaster.instance.TotalScore > 7500 && radiusChangeto2 == true)
             {
-                radiusChangeto5 = false;
+                radiusChangeto2 = false;
                 radiusChangeto3 = false;
                 GameManager.Instance.spawnRadius = 2.0f;
             }

@@ -67,9 +67,9 @@ namespace Assets.Source.Vehicles.Components
                 counter = timer;
                 this.resetComponent();
 
-                Collider[] playerNearPerimeter = Physics.OverlapSphere(cTransform.position, 5f);
+                Collider[] collidersInRange = Physics.OverlapSphere(cTransform.position, 5f);
 
-                foreach (Collider near in playerNearPerimeter)
+                foreach (Collider near in collidersInRange)
                 {
                     //the own car's colliders are always in range
                     if (!near.transform.IsChildOf(cTransform.parent))

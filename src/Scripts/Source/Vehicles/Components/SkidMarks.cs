@@ -20,7 +20,7 @@ namespace Assets.Source.Vehicles.Components
 
         private float _skidShowTime = 0.15f;
 
-        private bool _isSkidMarkShown = false;
+        private bool _isSkidMarkHidden = false;
 
         public static event onSlip onSlipLeftBegin;
         public static event onSlip onSlipLeftEnd;
@@ -64,9 +64,9 @@ namespace Assets.Source.Vehicles.Components
 
         #region MethodsPredefined
 
-        public SkidMarks(ref LineRenderer lineRenderer, SkidMarksObject.SKID_SIDE side, float skidSpeed)
+        public SkidMarks(ref LineRenderer lineRenderer, SkidMarksObject.SKID_SIDE side, float minimalSideSpeed)
         {
-            this._minimalSideSpeed = skidSpeed;
+            this._minimalSideSpeed = minimalSideSpeed;
 
             this._lineRenderer = lineRenderer;
             this.side = side;
@@ -117,11 +117,11 @@ namespace Assets.Source.Vehicles.Components
         {
             this._showCounter = isTurning ? _skidShowTime : this._showCounter;
 
-            if (this._isSkidMarkShown && isTurning)
+            if (this._isSkidMarkHidden && isTurning)
             {
                 this._lineRenderer.enabled = true;
                 this._showCounter = _skidShowTime;
-                this._isSkidMarkShown = false;
+                this._isSkidMarkHidden = false;
             }
             else
             {
@@ -130,7 +130,7 @@ namespace Assets.Source.Vehicles.Components
                 if (this._showCounter <= 0f)
                 {
                     this._lineRenderer.enabled = false;
-                    this._isSkidMarkShown = true;
+                    this._isSkidMarkHidden = true;
                 }
             }
         }

@@ -104,9 +104,9 @@ namespace Assets.Source.Vehicles.Modules
             }
         }
 
-        float getGearFraction (float[] _gearRatios)
+        float getGearFraction (float[] gearRatios)
         {
-            byte gearRatiosLength = (byte)_gearRatios.Length;
+            byte gearRatiosLength = (byte)gearRatios.Length;
             byte i;
             byte multiplySumAmount = 0;
 
