@@ -201,9 +201,8 @@ namespace Assets.Source.GarageSystem
         public ushort updateUpgradePriceForSelection(ushort selectionDefaultVal, ushort selectionCurrentVal, ushort selectionMaxVal)
         {
             ushort neUpgradeIndex = getNextUpgradeIndex(selectionDefaultVal, selectionCurrentVal, selectionMaxVal);
-            ushort actualUpgradePrice = getActualUpgradePrice(neUpgradeIndex, initialUpgradePrice);
 
-            return actualUpgradePrice;
+            return getActualUpgradePrice(neUpgradeIndex, initialUpgradePrice);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Assets.Source.GarageSystem
         //Spawned objects keep the prefab name: PlayerCreator looks them up by it
         GameObject spawnObject(GameObject prefab, Transform parent)
         {
-            GameObject newObject = (GameObject)Object.Instantiate(prefab, parent.position, parent.rotation);
+            GameObject newObject = Object.Instantiate(prefab, parent.position, parent.rotation);
 
             newObject.name = prefab.name;
             newObject.transform.parent = parent;

@@ -87,7 +87,7 @@ namespace Assets.Source.TileControl.System
 
         private void spawnTile(GameObject tilePrefab, Vector3 position, string name)
         {
-            GameObject newTileToSpawn = (GameObject)Object.Instantiate(tilePrefab, position, Quaternion.identity);
+            GameObject newTileToSpawn = Object.Instantiate(tilePrefab, position, Quaternion.identity);
             newTileToSpawn.name = name;
             newTileToSpawn.transform.parent = tilesParent;
             addTileToList(newTileToSpawn.GetComponent<BaseTile>());

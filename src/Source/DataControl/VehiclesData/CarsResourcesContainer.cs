@@ -231,9 +231,7 @@ namespace Assets.Source.DataControl.VehiclesData
             {
                 var garagePaint = obj.paintObject.garagePaintPrefab.GetComponent<GaragePaint>();
 
-                var color = garagePaint.paintColor;
-
-                obj.paintObject.garagePaintColor = color;
+                obj.paintObject.garagePaintColor = garagePaint.paintColor;
             }
 
             return;

@@ -122,7 +122,7 @@ namespace Assets.Source.Game.Race
             Vector3 spawnPosition = new Vector3 (0f, yAxis, 10f);
             Quaternion spawnRotation = Quaternion.identity;
 
-            GameObject vehicle = (GameObject) Instantiate (playerCarBody, spawnPosition, spawnRotation) as GameObject;
+            GameObject vehicle = Instantiate (playerCarBody, spawnPosition, spawnRotation);
 
             wheelsAnchors = vehicle.GetComponent<GarageCar>().wheelsAnchors;
 
@@ -152,7 +152,7 @@ namespace Assets.Source.Game.Race
             spawnRotation = wheelsAnchors.anchorFL.rotation;
             additionalScale = wheelsAnchors.anchorFL.localScale;
 
-            GameObject wheelFL = (GameObject) Instantiate (wheelPrefab, spawnPosition, spawnRotation) as GameObject;
+            GameObject wheelFL = Instantiate (wheelPrefab, spawnPosition, spawnRotation);
 
             wheelFL.name = "WheelFL";
             wheelFL.transform.localScale = additionalScale;
@@ -180,7 +180,7 @@ namespace Assets.Source.Game.Race
             spawnRotation = wheelsAnchors.anchorFR.rotation;
             additionalScale = wheelsAnchors.anchorFR.localScale;
 
-            GameObject wheelFR = (GameObject) Instantiate (wheelPrefab, spawnPosition, spawnRotation) as GameObject;
+            GameObject wheelFR = Instantiate (wheelPrefab, spawnPosition, spawnRotation);
 
             wheelFR.name = "WheelFR";
             wheelFR.transform.localScale = additionalScale;
@@ -206,7 +206,7 @@ namespace Assets.Source.Game.Race
             spawnRotation = wheelsAnchors.anchorRL.rotation;
             additionalScale = wheelsAnchors.anchorRL.localScale;
 
-            GameObject wheelRL = (GameObject) Instantiate (wheelPrefab, spawnPosition, spawnRotation) as GameObject;
+            GameObject wheelRL = Instantiate (wheelPrefab, spawnPosition, spawnRotation);
 
             wheelRL.name = "WheelRL";
             wheelRL.transform.localScale = additionalScale;
@@ -234,7 +234,7 @@ namespace Assets.Source.Game.Race
             spawnRotation = wheelsAnchors.anchorRR.rotation;
             additionalScale = wheelsAnchors.anchorRR.localScale;
 
-            GameObject wheelRR = (GameObject) Instantiate (wheelPrefab, spawnPosition, spawnRotation) as GameObject;
+            GameObject wheelRR = Instantiate (wheelPrefab, spawnPosition, spawnRotation);
 
             wheelRR.name = "WheelRR";
             wheelRR.transform.localScale = additionalScale;
@@ -264,9 +264,7 @@ namespace Assets.Source.Game.Race
             {
                 if (slot.carObject.garageCarPrefab.name == bodyResource)
                 {
-                    GameObject carBody = slot.carObject.garageCarPrefab.gameObject;
-
-                    return carBody;
+                    return slot.carObject.garageCarPrefab.gameObject;
                 }
             }
 
@@ -283,9 +281,7 @@ namespace Assets.Source.Game.Race
             {
                 if (slot.wheelObject.garageWheelPrefab.name == wheelResource)
                 {
-                    GameObject carWheel = slot.wheelObject.garageWheelPrefab.gameObject;
-
-                    return carWheel;
+                    return slot.wheelObject.garageWheelPrefab.gameObject;
                 }
             }
 
@@ -296,24 +292,18 @@ namespace Assets.Source.Game.Race
 
         private Color createCarPaint (VehicleCreatorModule creatorModule)
         {
-            Color customPaint = Color.white;
-
-            return customPaint;
+            return Color.white;
         }
 
         private CarSpecifications createCarSpecs (VehicleCreatorModule creatorModule)
         {
-            CarSpecifications specs;
-
             string carResource = creatorModule.bodyResourceName;
 
             foreach (CarDataSlot slot in CarsResourcesContainer.instance.carsDataSlots)
             {
                 if (slot.carObject.garageCarPrefab.name == carResource)
                 {
-                    specs = slot.carSpecs;
-
-                    return specs;
+                    return slot.carSpecs;
                 }
             }
 

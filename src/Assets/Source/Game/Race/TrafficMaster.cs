@@ -106,7 +106,7 @@ namespace Assets.Source.Game.Race
                 GameObject trafficCarPrefab = TrafficResourcesContainer.instance.trafficCars[randomCarIndex].gameObject;
                 GameObject trafficCarObject;
 
-                trafficCarObject = (GameObject) Instantiate (trafficCarPrefab, spawnPoints[randomSpawnIndex].position, Quaternion.identity);
+                trafficCarObject = Instantiate (trafficCarPrefab, spawnPoints[randomSpawnIndex].position, Quaternion.identity);
                 trafficCarObject.name = trafficCarObject.name + " " + i;
 
                 TrafficCar carScript = trafficCarObject.GetComponent<TrafficCar>();
@@ -206,7 +206,7 @@ namespace Assets.Source.Game.Race
 
             /* if traffic car spawned at FR */
 
-            if (currentIndex == (byte) maxIndex)
+            if (currentIndex == maxIndex)
             {
                 randomSpawnIndex = (byte) (maxIndex - 1); // spawn at FL
 

@@ -71,9 +71,7 @@ namespace Assets.Source.UI.Master
 			if (PlayerPrefs.GetInt(CarsResourcesContainer.instance.carsDataSlots[2].slotName) == 6676)
 				CarsResourcesContainer.instance.carsDataSlots[2].carSpecs.isUnlocked = true;
 
-			int tempVal = PlayerPrefs.GetInt("SelectedCar");
-
-			switchCar(tempVal);
+			switchCar(PlayerPrefs.GetInt("SelectedCar"));
 		}
 		#endregion
 		//=========================================================[===UNITY CALLS===]=========================================================//
@@ -126,7 +124,7 @@ namespace Assets.Source.UI.Master
 				// Instantiate Pop-up panel
 				PopUpAddCash popUpInstance;
 				GameObject popUpPrefab = UiDataContainer.instance.popUpAddCashPanel;
-				GameObject popUpObject = (GameObject)Instantiate(popUpPrefab, Vector3.zero, Quaternion.identity);
+				GameObject popUpObject = Instantiate(popUpPrefab, Vector3.zero, Quaternion.identity);
 				popUpObject.name = popUpPrefab.name;
 				popUpObject.GetComponent<RectTransform>().SetParent( rootPanel.transform, false );
 				popUpInstance = popUpObject.GetComponent<PopUpAddCash>();
@@ -166,13 +164,13 @@ namespace Assets.Source.UI.Master
             {
                 case ShowResult.Finished:
                     if(CarsResourcesContainer.instance.
-                        carsDataSlots[(byte)GarageMaster.instance.carSelectionIndex].carSpecs.isUnlocked == false)
+                        carsDataSlots[GarageMaster.instance.carSelectionIndex].carSpecs.isUnlocked == false)
                     {
                         CarsResourcesContainer.instance.
-                            carsDataSlots[(byte)GarageMaster.instance.carSelectionIndex].carSpecs.isUnlocked = true;
+                            carsDataSlots[GarageMaster.instance.carSelectionIndex].carSpecs.isUnlocked = true;
 
                         PlayerPrefs.SetInt(CarsResourcesContainer.instance.
-                            carsDataSlots[(byte)GarageMaster.instance.carSelectionIndex].slotName,
+                            carsDataSlots[GarageMaster.instance.carSelectionIndex].slotName,
                             6676);
                     }
                     Debug.Log("Ad Finished. Rewarding player...");
@@ -223,7 +221,7 @@ namespace Assets.Source.UI.Master
 
                 _carDataSlot = CarsResourcesContainer.instance.carsDataSlots[activeCarSlotInde];
 
-                if ((int)activeCarSlotInde == 1)
+                if (activeCarSlotInde == 1)
                 {
                     if (_carDataSlot.carSpecs.isUnlocked == false)
                     {
@@ -244,7 +242,7 @@ namespace Assets.Source.UI.Master
         // Save car selection info
         public void SaveSelectedCar()
         {
-            PlayerPrefs.SetInt("SelectedCar", (int)GarageMaster.instance.carSelectionIndex);
+            PlayerPrefs.SetInt("SelectedCar", GarageMaster.instance.carSelectionIndex);
         }
 
         //---Event invocation for starting the game---

@@ -31,15 +31,13 @@ namespace Assets.Source.DataControl.Components
 
             for (int i = 0; i < length; i++)
             {
-                var val = new CarSpecifications(carsDataSlots[i].carSpecs.speedDefaultVal,
+                container[i] = new CarSpecifications(carsDataSlots[i].carSpecs.speedDefaultVal,
                     carsDataSlots[i].carSpecs.speedLimitVal, carsDataSlots[i].carSpecs.speed,
                     carsDataSlots[i].carSpecs.handlingDefaultVal,
                     carsDataSlots[i].carSpecs.handlingLimitVal, carsDataSlots[i].carSpecs.handling,
                     carsDataSlots[i].carSpecs.brakingDefaultVal,
                     carsDataSlots[i].carSpecs.brakingLimitVal, carsDataSlots[i].carSpecs.braking,
                     carsDataSlots[i].carSpecs.isUnlocked, carsDataSlots[i].carSpecs.price);
-
-                container[i] = val;
             }
 
             return container;
@@ -61,10 +59,8 @@ namespace Assets.Source.DataControl.Components
 
             for (int i = 0; i < length; i++)
             {
-                var val = new WheelSpecifications(wheelsDataSlots[i].wheelSpecs.isUnlocked,
+                container[i] = new WheelSpecifications(wheelsDataSlots[i].wheelSpecs.isUnlocked,
                     wheelsDataSlots[i].wheelSpecs.price);
-
-                container[i] = val;
             }
 
             return container;
@@ -86,10 +82,8 @@ namespace Assets.Source.DataControl.Components
 
             for (int i = 0; i < length; i++)
             {
-                var val = new PaintSpecifications(paintsDataSlots[i].paintSpecs.isUnlocked,
+                container[i] = new PaintSpecifications(paintsDataSlots[i].paintSpecs.isUnlocked,
                     paintsDataSlots[i].paintSpecs.price);
-
-                container[i] = val;
             }
 
             return container;

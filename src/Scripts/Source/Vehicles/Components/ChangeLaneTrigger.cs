@@ -82,7 +82,7 @@ namespace Assets.Source.Vehicles.Components
 
         public void OnTriggerEnter(Collider otherTrafficCar)
         {
-            if ((bool)otherTrafficCar)
+            if (otherTrafficCar)
             {
                 IsPerimeterClear = false;
                 ObjectNameInRange = otherTrafficCar.name;
@@ -91,7 +91,7 @@ namespace Assets.Source.Vehicles.Components
 
         public void OnTriggerExit(Collider otherTrafficCar)
         {
-            if ((bool)otherTrafficCar)
+            if (otherTrafficCar)
             {
                 IsPerimeterClear = true;
                 ObjectNameInRange = string.Empty;

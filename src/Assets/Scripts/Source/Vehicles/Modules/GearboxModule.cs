@@ -93,13 +93,13 @@ namespace Assets.Source.Vehicles.Modules
                     if (actualSpeed > _changeGearRealSpeedValues[i - 1] && actualSpeed < _changeGearRealSpeedValues[i])
                     {
                         master.CurrentRealGear = (byte)(i + 1);
-                        master.CurrentRawGear = (byte)(i);
+                        master.CurrentRawGear = i;
                     }
                 }
                 else if (actualSpeed < _changeGearRealSpeedValues[i])
                 {
                     master.CurrentRealGear = (byte)(i + 1);
-                    master.CurrentRawGear = (byte)(i);
+                    master.CurrentRawGear = i;
                 }
             }
         }
@@ -112,7 +112,7 @@ namespace Assets.Source.Vehicles.Modules
 
             for (i = 1; i < gearRatiosLength + 1; i++)
             {
-                multiplySumAmount += (byte)(i);
+                multiplySumAmount += i;
             }
 
             return ((float)master.MaximalRawCarSpeed) / multiplySumAmount;

@@ -96,7 +96,7 @@ namespace Assets.Source.UI
 			for (int i = 0; i < paintSlotsObjects.Length; i++)
 			{
 				paintPanelButtonIndex = (byte)i;
-				GameObject currentPaintSlotButton = (GameObject)Instantiate(slotButton, Vector3.zero, Quaternion.identity);
+				GameObject currentPaintSlotButton = Instantiate(slotButton, Vector3.zero, Quaternion.identity);
 				currentPaintSlotButton.name		= "PaintSlotButton";
 				currentPaintSlotButton.transform.SetParent( panel.transform, false );
 

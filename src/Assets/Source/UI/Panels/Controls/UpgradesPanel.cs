@@ -72,7 +72,7 @@ namespace Assets.Source.UI
 
 			for (int i = 0; i < names.Length; i++)
 			{
-				GameObject currentUpgradeButton = (GameObject)Instantiate(slotButton, Vector3.zero, Quaternion.identity);
+				GameObject currentUpgradeButton = Instantiate(slotButton, Vector3.zero, Quaternion.identity);
 				currentUpgradeButton.name		= names[i];
 				currentUpgradeButton.transform.SetParent( panel.transform, false );
 

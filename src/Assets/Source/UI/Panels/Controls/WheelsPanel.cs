@@ -74,7 +74,7 @@ namespace Assets.Source.UI
 			for (int i = 0; i < wheelSlots.Length; i++)
 			{
 				wheelPanelButtonIndex = (byte)i;
-				GameObject currentWheelSlotButton = (GameObject)Instantiate(slotButton, Vector3.zero, Quaternion.identity);
+				GameObject currentWheelSlotButton = Instantiate(slotButton, Vector3.zero, Quaternion.identity);
 				currentWheelSlotButton.name		= "WheelSlotButton" + i;
 				currentWheelSlotButton.transform.SetParent( panel.transform, false );
 
